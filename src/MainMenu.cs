@@ -251,6 +251,8 @@ public class MainMenu : MonoBehaviour {
 			shoppanel.SetActive(false);
 			// The race scene uses this index to pick which swimmer child to show.
 			currentPlayer = index;
+			speedbuy = PlayerPrefs.GetFloat("speedbuy" + index);
+			Staminabuy = PlayerPrefs.GetFloat("Staminabuy" + index);
 
 
 			AdsManager.Instance.HideBanner();
