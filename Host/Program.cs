@@ -77,8 +77,9 @@ public static class Program {
 		game.player = player;
 		Fill(game, "HUD", "levelCompletePanel", "levelFailedPanel", "levelPausePanel", "instructionpanle", "loadingPanel", "myCam");
 		for(int i = 0; i < 4; i++){
-			new GameObject("swimmer " + i).transform.parent = game.PlayerSelect.transform;
-			game.PlayerSelect.transform.GetChild(i).gameObject.SetActive(false);
+			GameObject model = new GameObject("swimmer " + i);
+			model.transform.parent = game.PlayerSelect.transform;
+			model.SetActive(false);
 		}
 	}
 
@@ -109,7 +110,7 @@ public static class Program {
 			}else if(t == typeof(Sprite[])){
 				f.SetValue(c, new Sprite[] { new Sprite { name = f.Name + " off" }, new Sprite { name = f.Name + " on" } });
 			}else if(t == typeof(string[])){
-				f.SetValue(c, Enumerable.Range(1, size).Select(i => "swimmer " + i).ToArray());
+				f.SetValue(c, Enumerable.Range(1, size).Select(i => "racer " + i).ToArray());
 			}
 		}
 	}
