@@ -98,11 +98,13 @@ public class MainMenu : MonoBehaviour {
 
 		// Each swimmer's upgrades are stored per index and start at 0.125, one of eight steps up
 		// to 1.0.
-		if(!PlayerPrefs.HasKey("speedbuy" + index)){
-			PlayerPrefs.SetFloat("speedbuy"+index , 0.125f);
-		}
-		if(!PlayerPrefs.HasKey("Staminabuy" + index)){
-			PlayerPrefs.SetFloat("Staminabuy"+ index , 0.125f);
+		for(int i = 0; i < models.Length; i++){
+			if(!PlayerPrefs.HasKey("speedbuy" + i)){
+				PlayerPrefs.SetFloat("speedbuy"+i , 0.125f);
+			}
+			if(!PlayerPrefs.HasKey("Staminabuy" + i)){
+				PlayerPrefs.SetFloat("Staminabuy"+ i , 0.125f);
+			}
 		}
 
 		// Set when the player continues from a race, so the menu skips to level selection.
