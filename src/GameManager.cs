@@ -70,7 +70,7 @@ public class GameManager : MonoBehaviour {
 
 	public GameObject[] particle;
 
-	public static bool etc=false;
+	public static bool openLevelSelection=false;
 	
 	void Start(){
 		
@@ -83,7 +83,7 @@ public class GameManager : MonoBehaviour {
 
 		// Reset here because the flag is static and survives scene loads; only load1 sets it, to
 		// reopen the menu on level selection.
-		etc=false;
+		openLevelSelection=false;
 		particle [0].SetActive (false);
 		particle [1].SetActive (false);
 		particle [2].SetActive (false);
@@ -417,7 +417,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	private void load1(){
 		Application.LoadLevel (Application.loadedLevel-1);
-		etc=true;
+		openLevelSelection=true;
 	}
 	
 	

@@ -108,7 +108,7 @@ public class MainMenu : MonoBehaviour {
 		}
 
 		// Set when the player continues from a race, so the menu skips to level selection.
-		if(GameManager.etc==true){
+		if(GameManager.openLevelSelection==true){
 			
 			levelselectionpanel.SetActive(true);
 			

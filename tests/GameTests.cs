@@ -9,7 +9,7 @@ public class GameTests {
 
 	// A new run of the host, as a fresh start of the game: the menu scene with these points.
 	static MainMenu Menu(int points = 0){
-		GameManager.etc = false;
+		GameManager.openLevelSelection = false;
 		MainMenu.musiconoff = MainMenu.soundonoff = true;
 		Program.Boot();
 		PlayerPrefs.SetInt("Points", points);
