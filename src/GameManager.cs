@@ -337,14 +337,14 @@ public class GameManager : MonoBehaviour {
 				PlayerPrefs.SetInt("Points",PlayerPrefs.GetInt("Points")+a);
 				
 				// The player's time is copied from the row for their place.
-				reactText.text=timerText1.text.ToString();
+				reactText.text=timerText1.text;
 				rewardText.text=a.ToString();
 				
 			}else if(Racer.counter==1){
 				
 				int a=MainMenu.currentlevel==1? 75:MainMenu.currentlevel==2? 100:150;
 				PlayerPrefs.SetInt("Points",PlayerPrefs.GetInt("Points")+a);
-				reactText.text=timerText2.text.ToString();
+				reactText.text=timerText2.text;
 				rewardText.text=a.ToString();
 				
 				
@@ -353,11 +353,11 @@ public class GameManager : MonoBehaviour {
 				
 				int a=MainMenu.currentlevel==1? 50:MainMenu.currentlevel==2? 75:100;
 				PlayerPrefs.SetInt("Points",PlayerPrefs.GetInt("Points")+a);
-				reactText.text=timerText3.text.ToString();
+				reactText.text=timerText3.text;
 				
 				rewardText.text=a.ToString();
 			}else if(Racer.counter>2){
-				rewardText.text="0".ToString();
+				rewardText.text="0";
 				
 			}
 			
